@@ -102,10 +102,10 @@ namespace Aienstan
             {
                 for (int i = 0; i < 12; i++)
                 {
-                    // The grid row becomes the first board index and the grid column the second,
-                    // matching Board[StoneColumn, StoneRow].
-                    StoneColumn[i + 1] = Grid.GetRow(buttons[i]);
-                    StoneRow[i + 1] = Grid.GetColumn(buttons[i]);
+                    // Read back as laid in the constructor: the grid column is the first board
+                    // index and the grid row the second, matching Board[StoneColumn, StoneRow].
+                    StoneColumn[i + 1] = Grid.GetColumn(buttons[i]);
+                    StoneRow[i + 1] = Grid.GetRow(buttons[i]);
                     Board[StoneColumn[i + 1], StoneRow[i + 1]] = i + 1;
                 }
             }
