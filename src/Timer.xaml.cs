@@ -49,7 +49,9 @@ namespace Aienstan
 
         public void Clear()
         {
-            // Dropping the ticker makes the next Start build a fresh one.
+            // Stops and drops the ticker, so it no longer writes the display and the next Start
+            // builds a fresh one.
+            t?.Stop();
             t = null;
             totalTime = new TimeSpan(0, 0, 0);
             TotalTime.Text = " 00:00:00.0 ";
