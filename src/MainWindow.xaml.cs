@@ -51,7 +51,6 @@ namespace Aienstan
             ai = null;
             foreach (var timer in timers)
             {
-                timer.Stop();
                 timer.Clear();
             }
             InitGame initGame = new InitGame();
