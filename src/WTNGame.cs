@@ -9,10 +9,10 @@ namespace Aienstan
     public struct Step
     {
         public int Stone, Direct, ReplacedStone;
-        public Step(int s, int c)
+        public Step(int stone, int direct)
         {
-            Stone = s;
-            Direct = c;
+            Stone = stone;
+            Direct = direct;
             ReplacedStone = 0;
         }
     }
@@ -184,12 +184,12 @@ namespace Aienstan
             }
             // Removed stones just above (and below) inherit the new distances. The loops stop at a
             // live stone (0) or a -1 entry.
-            for (int i = (stone + 1); i < 6; i++)
+            for (int i = stone + 1; i < 6; i++)
             {
                 if (MoveStoneLeft[kind, i] <= 0) break;
                 MoveStoneLeft[kind, i] = (MoveStoneLeft[kind, i - 1] == -1) ? -1 : (MoveStoneLeft[kind, i - 1] + 1);
             }
-            for (int i = (stone - 1); i > -1; i--)
+            for (int i = stone - 1; i > -1; i--)
             {
                 if (MoveStoneRight[kind, i] <= 0) break;
                 MoveStoneRight[kind, i] = (MoveStoneRight[kind, i + 1] == -1) ? -1 : (MoveStoneRight[kind, i + 1] + 1);
@@ -216,21 +216,21 @@ namespace Aienstan
                 StoneWeight[kind, stone + MoveStoneRight[kind, stone]]--;
             }
             MoveStoneRight[kind, stone] = MoveStoneLeft[kind, stone] = 0;
-            for (int i = (stone + 1); i < 6; i++)
+            for (int i = stone + 1; i < 6; i++)
             {
                 if (MoveStoneLeft[kind, i] == 0) break;
                 else MoveStoneLeft[kind, i] = MoveStoneLeft[kind, i - 1] + 1;
             }
-            for (int i = (stone - 1); i > -1; i--)
+            for (int i = stone - 1; i > -1; i--)
             {
                 if (MoveStoneRight[kind, i] == 0) break;
                 else MoveStoneRight[kind, i] = MoveStoneRight[kind, i + 1] + 1;
             }
         }
 
-        public bool HasStone(int r, int s)
+        public bool HasStone(int color, int index)
         {
-            return MoveStoneLeft[r, s] == 0;
+            return MoveStoneLeft[color, index] == 0;
         }
         public object Clone()
         {
