@@ -25,7 +25,7 @@ namespace Aienstan
         public WTNAI(bool isRed, int deep)
             : base(isRed)
         {
-            run = new RunDlg(Run);
+            run = Run;
             Deep = deep;
         }
 
@@ -36,10 +36,10 @@ namespace Aienstan
             rolled = r;
             // Runs Run on a thread-pool thread. Finished is raised from that thread, not the UI
             // thread.
-            run.BeginInvoke(AsyncCallback, null);
+            run.BeginInvoke(RunCompleted, null);
         }
 
-        private void AsyncCallback(IAsyncResult ar)
+        private void RunCompleted(IAsyncResult ar)
         {
             if (Finished != null)
             {
@@ -51,21 +51,21 @@ namespace Aienstan
             Step step1, step2;
             step1.ReplacedStone = step2.ReplacedStone = -1;
             int p, o;
-            int left = 0, right = 0;
+            int redCount = 0, blueCount = 0;
             p = Game.MoveStoneLeft[Color, rolled];
             o = Game.MoveStoneRight[Color, rolled];
             for (int i = 0; i < 6; i++)
             {
                 // MoveStoneLeft 0 marks a live stone, so these count each side's live stones.
-                left += Game.MoveStoneLeft[0, i] == 0 ? 1 : 0;
-                right += Game.MoveStoneLeft[1, i] == 0 ? 1 : 0;
+                redCount += Game.MoveStoneLeft[0, i] == 0 ? 1 : 0;
+                blueCount += Game.MoveStoneLeft[1, i] == 0 ? 1 : 0;
             }
-            if (left == 0) left++;
-            if (right == 0) right++;
+            if (redCount == 0) redCount++;
+            if (blueCount == 0) blueCount++;
             // E.g. six stones each gives deeps[5,5] + 1 = 6, and one stone each gives 16 + 1 + 1 =
             // 18 after the bonus below.
-            Deep = deeps[left - 1, right - 1] + 1;
-            if (left + right < 8)
+            Deep = deeps[redCount - 1, blueCount - 1] + 1;
+            if (redCount + blueCount < 8)
             {
                 Deep++;
             }
@@ -88,7 +88,7 @@ namespace Aienstan
                         if (score > bestScore)
                         {
                             bestScore = score;
-                            this.step = step1;
+                            step = step1;
                         }
                     }
                 }
@@ -107,7 +107,7 @@ namespace Aienstan
                         if (score > bestScore)
                         {
                             bestScore = score;
-                            this.step = step1;
+                            step = step1;
                         }
                     }
                 }
@@ -127,7 +127,7 @@ namespace Aienstan
                         if (score > bestScore)
                         {
                             bestScore = score;
-                            this.step = step1;
+                            step = step1;
                         }
                     }
                     step2.Direct = k;
@@ -138,7 +138,7 @@ namespace Aienstan
                         if (score > bestScore)
                         {
                             bestScore = score;
-                            this.step = step2;
+                            step = step2;
                         }
                     }
                 }
