@@ -12,11 +12,11 @@ namespace Aienstan
     {
         private DateTime eachStartTime;
         private TimeSpan totalTime;
-        private DispatcherTimer t;
+        private DispatcherTimer ticker;
         public Timer()
         {
             InitializeComponent();
-            totalTime = new TimeSpan(0, 0, 0);
+            totalTime = TimeSpan.Zero;
             TotalTime.Text = " 00:00:00.0 ";
         }
 
@@ -26,34 +26,34 @@ namespace Aienstan
         /// </summary>
         public void Start()
         {
-            if (t == null)
+            if (ticker == null)
             {
-                t = new DispatcherTimer();
-                t.Interval = TimeSpan.FromSeconds(0.1);
-                t.Tick += new EventHandler(timer_Tick);
+                ticker = new DispatcherTimer();
+                ticker.Interval = TimeSpan.FromSeconds(0.1);
+                ticker.Tick += timer_Tick;
                 totalTime = TimeSpan.Zero;
             }
             // Only the current running segment is measured from here; earlier segments are already
             // in totalTime.
             eachStartTime = DateTime.Now;
-            t.Start();
+            ticker.Start();
         }
 
         public void Stop()
         {
-            if (t == null) return;
+            if (ticker == null) return;
             // Folds the running segment into the total so a later Start continues from it.
             totalTime += DateTime.Now - eachStartTime;
-            t.Stop();
+            ticker.Stop();
         }
 
         public void Clear()
         {
             // Stops and drops the ticker, so it no longer writes the display and the next Start
             // builds a fresh one.
-            t?.Stop();
-            t = null;
-            totalTime = new TimeSpan(0, 0, 0);
+            ticker?.Stop();
+            ticker = null;
+            totalTime = TimeSpan.Zero;
             TotalTime.Text = " 00:00:00.0 ";
         }
 
