@@ -35,8 +35,8 @@ namespace Aienstan
             {
                 Button NewButton = new Button();
                 Map.Children.Add(NewButton);
-                System.Windows.Controls.Grid.SetRow(NewButton, StoneRow[i]);
-                System.Windows.Controls.Grid.SetColumn(NewButton, StoneColumn[i]);
+                Grid.SetRow(NewButton, StoneRow[i]);
+                Grid.SetColumn(NewButton, StoneColumn[i]);
                 NewButton.Click += OnClick;
                 NewButton.FontSize = 20;
                 // The second side's cells stay disabled until the first six stones are placed.
